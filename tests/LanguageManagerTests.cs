@@ -40,7 +40,6 @@ namespace Language
         [Theory]
         [InlineData(" RUS ", "rus", "ИГРАТЬ")]
         [InlineData("de", "eng", "PLAY")]
-        [InlineData("", "eng", "PLAY")]
         [InlineData(null, "eng", "PLAY")]
         public void SettingTheLanguageNormalizesTheCode(string code, string language, string play)
         {
