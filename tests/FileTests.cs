@@ -49,8 +49,9 @@ namespace Config
             Assert.Equal(720, File.Instance.Get("Window.Height").ValueOr(720));
             Assert.Equal("eng", File.Instance.Get("Settings.Language").ValueOr("eng"));
 
-            Assert.Equal(720, (int)Stored()["talbetro-0"]["window"]["height"]);
-            Assert.Equal("eng", (string)Stored()["talbetro-0"]["settings"]["language"]);
+            var stored = Stored()["talbetro-0"];
+            Assert.Equal(720, (int)stored["window"]["height"]);
+            Assert.Equal("eng", (string)stored["settings"]["language"]);
         }
 
         [Fact]
